@@ -172,7 +172,7 @@ public void initilizeValuesPerLevel(){
 			if (GameConstant.LEVEL_NO == PlayerPrefs.GetInt ("UnlockLevel", 1)) {
 				var incrementReach = GameConstant.LEVEL_NO + 1;
 				PlayerPrefs.SetInt ("UnlockLevel", incrementReach);
-				PlayerPrefs.SetInt ("HowToPlay", 1);
+				PlayerPrefs.SetInt ("HowToPlays", 1);
 				PlayerPrefs.Save ();
 			}
 
