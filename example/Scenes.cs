@@ -97,6 +97,7 @@ public static class Scenes
 		manager.helpBtn = Make("HelpButton");
 		manager.pauseBtn = Make("PauseButton");
 		manager.pauseGameDialogueBg = Make("PauseDialogue");
+		manager.pauseGameDialogueBg.SetActive(false);
 		manager.actionButton = Make("ActionButton");
 		manager.attack2 = Make("Attack2Button");
 		manager.charge = Make("ChargeButton");
