@@ -92,7 +92,7 @@ public static class Game
 		{
 			string line = "  " + transform.gameObject.name + " " + transform.position;
 			if (transform.eulerAngles.y != 0) line += " turned " + transform.eulerAngles.y.ToString("0.0", CultureInfo.InvariantCulture);
-			if (transform.localScale.x != 1) line += " scale " + transform.localScale;
+			if (transform.localScale.x != 1) line += " scale " + transform.localScale.x.ToString("0.0000", CultureInfo.InvariantCulture);
 			Text text = transform.GetComponent<Text>();
 			if (text != null) line += " \"" + text.text + "\"";
 			Image image = transform.GetComponent<Image>();
