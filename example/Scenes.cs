@@ -65,7 +65,7 @@ public static class Scenes
 		bull.Dustt = bullObject.AddComponent<ParticleSystem>();
 		bull.BullRunningSound = Make("BullRunningSound", bullObject);
 		bullObject.AddComponent<RayCollision>();
-		Collider trigger = bullObject.AddComponent(typeof(Collider)) as Collider;
+		Collider trigger = bullObject.AddComponent<Collider>();
 		trigger.isTrigger = true;
 		trigger.radius = 1.2f;
 		DetectTrigger detectTrigger = bullObject.AddComponent<DetectTrigger>();
@@ -131,8 +131,9 @@ public static class Scenes
 			else
 			{
 				GameObject car = Thing("Car", "TrafficCar", z);
-				car.AddComponent<CarAnimation>().fire = Make("Fire", car);
-				car.GetComponent<CarAnimation>().fire.SetActive(false);
+				GameObject fire = Make("Fire", car);
+				fire.SetActive(false);
+				car.AddComponent<CarAnimation>().fire = fire;
 			}
 		}
 		GameObject enemy = Make("Hunter", null, 25, 0, 40);

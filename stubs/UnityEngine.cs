@@ -173,7 +173,8 @@ namespace UnityEngine
 		public static void Quit() { isQuitting = true; }
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
 
-		internal static void StartCoroutine(Coroutine routine)
+		/// <summary>Runs a coroutine to its next yield and keeps it until that yield's wait is over.</summary>
+		internal static void Resume(Coroutine routine)
 		{
 			if (!routine.body.MoveNext()) return;
 			WaitForSeconds wait = routine.body.Current as WaitForSeconds;
@@ -199,7 +200,7 @@ namespace UnityEngine
 			foreach (Coroutine routine in coroutines.ToArray())
 			{
 				if (!routine.owner.gameObject.activeInHierarchy) coroutines.Remove(routine);
-				else if (routine.frame < Time.frameCount && Time.time >= routine.until) { coroutines.Remove(routine); StartCoroutine(routine); }
+				else if (routine.frame < Time.frameCount && Time.time >= routine.until) { coroutines.Remove(routine); Resume(routine); }
 			}
 			foreach (Animation animation in GameObject.FindObjectsOfType<Animation>()) if (animation.enabled) animation.Advance();
 			Physics.Step();
@@ -207,7 +208,7 @@ namespace UnityEngine
 			if (pending < 0) return;
 			int index = pending;
 			pending = -1;
-			foreach (Behaviour behaviour in GameObject.FindObjectsOfType<Behaviour>()) if (behaviour.enabled && behaviour.awoken) behaviour.Send("OnDisable");
+			foreach (GameObject gameObject in GameObject.all.ToArray()) if (gameObject.activeInHierarchy) gameObject.Sleep();
 			GameObject.all.Clear();
 			coroutines.Clear();
 			loadedLevel = index;
@@ -259,10 +260,15 @@ namespace UnityEngine
 			active = value;
 			if (Application.building) return;
 			if (value) Wake();
-			else foreach (Behaviour behaviour in components.OfType<Behaviour>()) if (behaviour.enabled && behaviour.awoken) behaviour.Send("OnDisable");
+			else Sleep();
 		}
 
 		internal void Wake() { foreach (Component component in components.ToArray()) component.Wake(); }
+
+		internal void Sleep()
+		{
+			foreach (Behaviour behaviour in components.OfType<Behaviour>().ToArray()) if (behaviour.enabled && behaviour.awoken) behaviour.Send("OnDisable");
+		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -339,7 +345,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool started;
-		public void StartCoroutine(IEnumerator routine) { Application.StartCoroutine(new Coroutine { owner = this, body = routine }); }
+		public void StartCoroutine(IEnumerator routine) { Application.Resume(new Coroutine { owner = this, body = routine }); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
