@@ -171,8 +171,8 @@ public class Bull : MonoBehaviour {
 	public bool CheckRaycasting() {
 		var  start = new Vector3(transform.position.x, transform.position.y+2, transform.position.z);
 		// This performs no raycast of its own. It reads the hit stored by the last
-		// RayCastWater_Colision call.
-		if (hit.transform.tag == "Hurdle" || hit.transform.tag == "Enemy" ||hit.transform.tag == "enemy") {
+		// RayCastWater_Colision call, which holds no transform before any ray or after a miss.
+		if (hit.transform != null && (hit.transform.tag == "Hurdle" || hit.transform.tag == "Enemy" ||hit.transform.tag == "enemy")) {
 			GorrilaObject.GetComponent<Animation> ().CrossFade ("Jump");
 			return true;
 		}

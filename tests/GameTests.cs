@@ -323,6 +323,7 @@ public class GameTests : IDisposable
 	{
 		Level(1);
 		Bull bull = Find<Bull>();
+		Assert.False(bull.CheckRaycasting());
 		bull.transform.position = new Vector3(0, 0, -15);
 		Assert.False(bull.RayCastWater_Colision());
 		Assert.True(bull.CheckRaycasting());
