@@ -58,37 +58,35 @@ public class Bull : MonoBehaviour {
 	}
 	void Update () {
 		
-		// The names are crossed: h holds the vertical axis (forward and back) and v the horizontal
-		// axis (turning). animate is called with (v, h), so inside animate the names swap back.
-		float  h = CnControls.CnInputManager.GetAxis("Vertical");
-		float v = CnControls.CnInputManager.GetAxis("Horizontal");
+		float  v = CnControls.CnInputManager.GetAxis("Vertical");
+		float h = CnControls.CnInputManager.GetAxis("Horizontal");
 
 		if (state == BullState.active) {
 
-			finalSpeed = speed*h;
+			finalSpeed = speed*v;
 			Vector3 forward = transform.forward;
 			// SimpleMove takes units per second and applies gravity itself, so no deltaTime is
 			// needed here. The y component is ignored.
-			character.SimpleMove(forward * speed*h);
+			character.SimpleMove(forward * speed*v);
 			// Turning is in degrees per second, e.g. turnSpeed 20 at full stick gives 20° per
 			// second.
-			transform.Rotate(0, v * turnSpeed * Time.deltaTime, 0);
+			transform.Rotate(0, h * turnSpeed * Time.deltaTime, 0);
 			if ( Input.GetButtonDown("Jump"))
 			{
-				h = jumpSpeed;
+				v = jumpSpeed;
 				GorrilaObject.GetComponent<Rigidbody> ().AddForce (Vector3.up * 5000f);
 				GorrilaObject.GetComponent<Animation> ().Play ("BullRodeo");
 			}
 			Debug.Log ("Speddddddd"+finalSpeed);
 			// Dust emission follows finalSpeed, e.g. speed 5 at full forward stick gives 5
 			// particles per second.
-			Dustt.emissionRate=finalSpeed*1;
+			Dustt.emissionRate=finalSpeed;
 		} else if ((Mathf.Abs (v) > 0) | (Mathf.Abs (h) > 0)) {
 			Debug.Log ("bull is in standing state");
 			state = BullState.standing;
 		}
 
-		animate (v, h);
+		animate (h, v);
 
 	}
 
@@ -169,7 +167,6 @@ public class Bull : MonoBehaviour {
 	}
 
 	public bool CheckRaycasting() {
-		var  start = new Vector3(transform.position.x, transform.position.y+2, transform.position.z);
 		// This performs no raycast of its own. It reads the hit stored by the last
 		// RayCastWater_Colision call, which holds no transform before any ray or after a miss.
 		if (hit.transform != null && (hit.transform.tag == "Hurdle" || hit.transform.tag == "Enemy" ||hit.transform.tag == "enemy")) {
