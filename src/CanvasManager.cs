@@ -109,7 +109,7 @@ public class CanvasManager : MonoBehaviour {
 			StaticScore = 0;
 		}
 		PlayerPrefs.SetInt("score", StaticScore);
-		GamescoreText.text = string.Empty + PlayerPrefs.GetInt("score").ToString ();
+		GamescoreText.text = PlayerPrefs.GetInt("score").ToString ();
 	}
 
 

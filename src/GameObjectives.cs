@@ -79,8 +79,7 @@ public class GameObjectives : MonoBehaviour {
 
 
 	public void ThingsCollidedWithObjectType(GameObject collisionObject){
-		String name = collisionObject.tag;
-		decreaseCountAccordingtoTag (name);
+		decreaseCountAccordingtoTag (collisionObject.tag);
 		// Retagging means a later collision with the same object no longer matches any counted
 		// tag.
 		collisionObject.transform.tag = "Untagged";
@@ -170,8 +169,7 @@ public void initilizeValuesPerLevel(){
 			StartCoroutine (Level_Complete());
 			// unlock levels on sucessful completion.
 			if (GameConstant.LEVEL_NO == PlayerPrefs.GetInt ("UnlockLevel", 1)) {
-				var incrementReach = GameConstant.LEVEL_NO + 1;
-				PlayerPrefs.SetInt ("UnlockLevel", incrementReach);
+				PlayerPrefs.SetInt ("UnlockLevel", GameConstant.LEVEL_NO + 1);
 				PlayerPrefs.SetInt ("HowToPlays", 1);
 				PlayerPrefs.Save ();
 			}

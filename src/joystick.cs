@@ -64,7 +64,7 @@ public class joystick : MonoBehaviour
 	}	
 	public Vector3 GetPosition(){
 		// Radius must be nonzero. With radius 3, a knob moved 1.5 right gives (0.5, 0, 0).
-		return (transform.position-oldPosition)/radius*1.0f;
+		return (transform.position-oldPosition)/radius;
 	}
     void OnMouseDownEvent(Vector2 touch) // called the moment when you click on the object
     {
@@ -117,6 +117,6 @@ public class joystick : MonoBehaviour
 	Ray ray;
 	RaycastHit hit;
 	public float radius = 3.0f;
-	float fingerId=-1;
+	int fingerId=-1;
 	public bool joystickEnabled=true;
 }
