@@ -26,7 +26,7 @@ public class Bikecollision : MonoBehaviour {
 		}
 	}
 	// Enables and disables the ragdoll modded player
-	private void DisableRagdoll (bool active)
+	private void EnableRagdoll (bool active)
 	{
 		// Passing true makes the player's child bodies non-kinematic and enables their colliders.
 		// Passing false does the reverse.
