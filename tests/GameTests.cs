@@ -57,7 +57,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J1_MainMenuShowsBannerLoadsAdsAndRotatesCamera()
+	public void MainMenuShowsBannerLoadsAdsAndRotatesCamera()
 	{
 		Assert.Contains("ad: banner banner set up at TopLeft\nad: banner shown\nad: loaded interstitialOnStart for MainMenu\nad: loaded interstitialOnExit for GameExit", output.ToString().Replace("\r", ""));
 		Assert.False(Shown("Loading") || Shown("ExitDialogue"));
@@ -72,7 +72,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J2_PlayShowsLoadingAndLoadsLevelSelection()
+	public void PlayShowsLoadingAndLoadsLevelSelection()
 	{
 		Play("click playPressed");
 		Assert.False(Shown("Logo") || Shown("MoreAppsButton") || Shown("PlayButton"));
@@ -82,7 +82,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J3_ExitDialogueSlidesInAndOutAndYesQuits()
+	public void ExitDialogueSlidesInAndOutAndYesQuits()
 	{
 		Transform dialogue = GameObject.Find("Canvas").GetComponent<GameModeCanvasHandler>().exitDialogue.transform;
 		Play("key Escape", "frames 91");
@@ -96,7 +96,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_StoreLinksOpenTheMakersAndTheGamesPage()
+	public void StoreLinksOpenTheMakersAndTheGamesPage()
 	{
 		Play("click moreAppsPressed", "click RateUsPressed");
 		Assert.Contains("OpenURL market://search?q=pub:Example Games", output.ToString());
@@ -104,7 +104,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J5_LevelSelectionLoadsUnlockedLevelsOnlyAndBackShowsStartAdOnce()
+	public void LevelSelectionLoadsUnlockedLevelsOnlyAndBackShowsStartAdOnce()
 	{
 		PlayerPrefs.SetInt("UnlockLevel", 2);
 		Play("click playPressed", "frames 1", "click LevelButtonOnClick 3", "frames 1");
@@ -120,7 +120,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J6_LevelStartShowsObjectivesHowToPlayOnceFrozenTimeAndCarriedScore()
+	public void LevelStartShowsObjectivesHowToPlayOnceFrozenTimeAndCarriedScore()
 	{
 		CanvasManager.StaticScore = 30;
 		Level(10);
@@ -135,7 +135,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J7_PlayHelpAndPauseRunOrFreezeTime()
+	public void PlayHelpAndPauseRunOrFreezeTime()
 	{
 		Level(1);
 		Play("click continuePressed");
@@ -164,7 +164,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J8_BullDrivesTurnsAndJumps()
+	public void BullDrivesTurnsAndJumps()
 	{
 		Level(1);
 		Bull bull = Find<Bull>();
@@ -187,7 +187,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J9_BullRestsStandsAndCharges()
+	public void BullRestsStandsAndCharges()
 	{
 		Level(1);
 		Bull bull = Find<Bull>();
@@ -208,7 +208,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J10_HittingThingsCountsScoresAndCompletesTheLevel()
+	public void HittingThingsCountsScoresAndCompletesTheLevel()
 	{
 		Level(1);
 		Play("click continuePressed", "axis Vertical 1", "frames 280", "axis Vertical 0");
@@ -226,7 +226,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J11_AfterALevelButtons()
+	public void AfterALevelButtons()
 	{
 		Level(1);
 		Win();
@@ -253,7 +253,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J12_HealthBarShrinksNeverBelowZeroAndGameoverOnlyWhenEmpty()
+	public void HealthBarShrinksNeverBelowZeroAndGameoverOnlyWhenEmpty()
 	{
 		Level(1);
 		CanvasManager manager = Manager;
@@ -272,7 +272,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J13_BikeStopsBeforeAnObstacleAndCollidingBikesLoseTheirAnimator()
+	public void BikeStopsBeforeAnObstacleAndCollidingBikesLoseTheirAnimator()
 	{
 		Level(1);
 		Play("click continuePressed", "frames 30");
@@ -291,7 +291,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J14_EnemyIdlesThenRunsOnceTheBullIsNear()
+	public void EnemyIdlesThenRunsOnceTheBullIsNear()
 	{
 		Level(1);
 		Transform enemy = Find<startrunning>().transform;
@@ -304,7 +304,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J15_JoystickKnobFollowsTheDragWithinItsRadius()
+	public void JoystickKnobFollowsTheDragWithinItsRadius()
 	{
 		Level(1);
 		Play("click continuePressed", "frames 1");
@@ -319,7 +319,7 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void J16_BullGroundChecks()
+	public void BullGroundChecks()
 	{
 		Level(1);
 		Bull bull = Find<Bull>();
